@@ -4,13 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using DevExpress.XtraEditors;
 
 namespace Vector.UtilityFunctions {
-	public interface IFilter {
-		/// <summary>
-		/// Returns true when the given text passes the current filter.
-		/// </summary>
-		bool PassesFilter(String current);
-	}
-
 	public interface ISearchControl {
 		/// <summary>
 		/// The words the filter is built from; a change should raise OnFilterChanged.

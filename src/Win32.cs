@@ -25,5 +25,20 @@ namespace Vector.UtilityFunctions
 		/// </summary>
 		[DllImport("user32.dll", CharSet = CharSet.Auto, ExactSpelling = false)]
 		public static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr GetDC(IntPtr hWnd);
+
+		[DllImport("user32.dll")]
+		public static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
+		[DllImport("gdi32.dll")]
+		public static extern IntPtr SelectObject(IntPtr hdc, IntPtr hgdiobj);
+
+		[DllImport("gdi32.dll")]
+		public static extern bool DeleteObject(IntPtr hObject);
+
+		[DllImport("gdi32.dll", CharSet = CharSet.Auto)]
+		public static extern bool GetTextExtentPoint32(IntPtr hdc, string lpString, int cbString, out System.Drawing.Size lpSize);
 	}
 }
