@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -42,12 +44,57 @@ namespace Vector.UtilityFunctions.Tests
 			Application.DoEvents();
 		}
 
+		/// <summary>Delivers a key to the control, as the window system does (Mono's SendKeys sends Delete and Escape as other keys).</summary>
+		public static void Press(Control control, Keys key)
+		{
+			typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new KeyEventArgs(key) });
+			Application.DoEvents();
+		}
+
+		/// <summary>Runs the action and closes each message box it shows; returns their texts.</summary>
+		public static List<string> ClosingMessageBoxes(Action action)
+		{
+			List<string> texts = new List<string>();
+			using (Timer timer = new Timer { Interval = 50 })
+			{
+				timer.Tick += (sender, e) =>
+				{
+					foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+					{
+						texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+						box.Close();
+					}
+				};
+				timer.Start();
+				action();
+			}
+			return texts;
+		}
+
+		/// <summary>Drags the data onto the control and drops it there, as the window system does.</summary>
+		public static void Drop(Control control, string format, object data)
+		{
+			foreach (string eventName in new[] { "OnDragEnter", "OnDragDrop" })
+			{
+				typeof(Control).GetMethod(eventName, BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(control, new object[] { new DragEventArgs(new DataObject(format, data), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None) });
+			}
+			Application.DoEvents();
+		}
+
 		/// <summary>Delivers a mouse event (MouseDown, MouseUp, MouseMove) to the control, as the window system does.</summary>
 		public static void Mouse(Control control, string eventName, int x, int y, MouseButtons button = MouseButtons.Left)
 		{
 			typeof(Control).GetMethod("On" + eventName, BindingFlags.Instance | BindingFlags.NonPublic)
 				.Invoke(control, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
 			Application.DoEvents();
+		}
+
+		/// <summary>A left click: mouse down and up at the point.</summary>
+		public static void Click(Control control, Point point)
+		{
+			Mouse(control, "MouseDown", point.X, point.Y);
+			Mouse(control, "MouseUp", point.X, point.Y);
 		}
 	}
 }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -201,12 +202,13 @@ namespace DevExpress.XtraEditors
 			}
 		}
 
-		/// <summary>A text box that lets the editor see Tab too.</summary>
+		/// <summary>A text box that lets the editor see Tab and Escape too.</summary>
 		private class MaskBox : TextBox
 		{
 			protected override bool IsInputKey(Keys keyData)
 			{
-				return (keyData & Keys.KeyCode) == Keys.Tab || base.IsInputKey(keyData);
+				Keys key = keyData & Keys.KeyCode;
+				return key == Keys.Tab || key == Keys.Escape || base.IsInputKey(keyData);
 			}
 		}
 	}
@@ -634,7 +636,7 @@ namespace DevExpress.XtraEditors.ViewInfo
 		public ObjectState State { get; set; }
 	}
 
-	/// <summary>Lays out the visible buttons from the right edge; the text takes the rest.</summary>
+	/// <summary>Lays out the visible buttons in order, ending at the right edge; the text takes the rest.</summary>
 	public class ButtonEditViewInfo : TextEditViewInfo
 	{
 		private const int cDefaultButtonWidth = 18;
@@ -650,21 +652,20 @@ namespace DevExpress.XtraEditors.ViewInfo
 		{
 			RepositoryItemButtonEdit item = (RepositoryItemButtonEdit)Item;
 			List<EditorButtonObjectInfo> previous = RightButtons;
+			List<EditorButton> buttons = item.Buttons.Where(button => button.Visible).ToList();
+			int left = Bounds.Right - buttons.Sum(button => ButtonWidth(button));
 			RightButtons = new List<EditorButtonObjectInfo>();
-			int right = Bounds.Right;
-			foreach (EditorButton button in item.Buttons)
+			foreach (EditorButton button in buttons)
 			{
-				if (button.Visible)
-				{
-					int width = button.Width > 0 ? button.Width : cDefaultButtonWidth;
-					EditorButtonObjectInfo old = previous.Find(info => info.Button == button);
-					ObjectState state = old != null ? old.State : (button.Enabled ? ObjectState.Normal : ObjectState.Disabled);
-					RightButtons.Add(new EditorButtonObjectInfo(button, new Rectangle(right - width, Bounds.Y, width, Bounds.Height), state));
-					right -= width;
-				}
+				EditorButtonObjectInfo old = previous.Find(info => info.Button == button);
+				ObjectState state = old != null ? old.State : (button.Enabled ? ObjectState.Normal : ObjectState.Disabled);
+				RightButtons.Add(new EditorButtonObjectInfo(button, new Rectangle(left + RightButtons.Sum(info => info.Bounds.Width), Bounds.Y, ButtonWidth(button), Bounds.Height), state));
 			}
-			MaskBoxRect = item.TextEditStyle == TextEditStyles.HideTextEditor || right <= Bounds.X ? Rectangle.Empty : new Rectangle(Bounds.X, Bounds.Y, right - Bounds.X, Bounds.Height);
+			left = Math.Max(left, Bounds.X);
+			MaskBoxRect = item.TextEditStyle == TextEditStyles.HideTextEditor || left == Bounds.X ? Rectangle.Empty : new Rectangle(Bounds.X, Bounds.Y, left - Bounds.X, Bounds.Height);
 		}
+
+		private static int ButtonWidth(EditorButton button) { return button.Width > 0 ? button.Width : cDefaultButtonWidth; }
 
 		public override EditHitInfo CalcHitInfo(Point point)
 		{

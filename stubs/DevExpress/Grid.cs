@@ -153,6 +153,12 @@ namespace DevExpress.XtraGrid
 			ToolTipController?.HideHint();
 		}
 
+		protected override void OnHandleDestroyed(EventArgs e)
+		{
+			ToolTipController?.HideHint();
+			base.OnHandleDestroyed(e);
+		}
+
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			base.OnSizeChanged(e);
@@ -558,16 +564,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 			}
 		}
 
+		/// <summary>The focused column; the first visible one until another is focused.</summary>
 		public GridColumn FocusedColumn
 		{
-			get { return mFocusedColumn; }
+			get { return mFocusedColumn != null && Columns.Contains(mFocusedColumn) ? mFocusedColumn : VisibleColumns.FirstOrDefault(); }
 			set
 			{
-				if (value == mFocusedColumn || !CloseEditorForFocusChange())
+				if (value == FocusedColumn || !CloseEditorForFocusChange())
 				{
 					return;
 				}
-				GridColumn previous = mFocusedColumn;
+				GridColumn previous = FocusedColumn;
 				mFocusedColumn = value;
 				Invalidate();
 				FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(previous, value));

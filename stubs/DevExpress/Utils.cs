@@ -326,6 +326,18 @@ namespace DevExpress.Utils.ToolTip
 
 		protected override bool ShowWithoutActivation { get { return true; } }
 
+		/// <summary>A popup window (WS_POPUP, WS_EX_TOOLWINDOW), which window managers leave alone, as they do native tooltips.</summary>
+		protected override CreateParams CreateParams
+		{
+			get
+			{
+				CreateParams createParams = base.CreateParams;
+				createParams.Style = unchecked((int)0x80000000);
+				createParams.ExStyle |= 0x80;
+				return createParams;
+			}
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			using (GraphicsCache cache = new GraphicsCache(e.Graphics))
