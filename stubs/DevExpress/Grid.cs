@@ -182,11 +182,21 @@ namespace DevExpress.XtraGrid.Columns
 	public class GridColumn
 	{
 		private int mWidth = 75;
+		private RepositoryItem mColumnEdit;
 
 		public string Name { get; set; }
 		public string FieldName { get; set; }
 		public string Caption { get; set; }
-		public RepositoryItem ColumnEdit { get; set; }
+		public RepositoryItem ColumnEdit
+		{
+			get { return mColumnEdit; }
+			set
+			{
+				mColumnEdit = value;
+				View?.Invalidate();
+			}
+		}
+
 		public ColumnOptions OptionsColumn { get; } = new ColumnOptions();
 		public ShowButtonModeEnum ShowButtonMode { get; set; }
 		public bool Visible { get; set; }
@@ -966,6 +976,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 				List<GridColumn> columns = VisibleColumns;
 				int index = columns.IndexOf(FocusedColumn) + (e.KeyCode == Keys.Left ? -1 : 1);
 				FocusedColumn = columns.Count > 0 ? columns[Math.Max(0, Math.Min(columns.Count - 1, index))] : null;
+			}
+			else if (e.KeyCode == Keys.F2)
+			{
+				ShowEditor();
 			}
 			else if (InplaceEditor.IsTypingKey(e))
 			{

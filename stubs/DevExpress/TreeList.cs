@@ -341,7 +341,7 @@ namespace DevExpress.XtraTreeList
 			return key == Keys.Up || key == Keys.Down || key == Keys.Left || key == Keys.Right || key == Keys.Enter || base.IsInputKey(keyData);
 		}
 
-		/// <summary>KeyDown handlers first; then arrows move the focus and a typed key opens the editor.</summary>
+		/// <summary>KeyDown handlers first; then arrows move the focus, and F2 or a typed key opens the editor.</summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
@@ -359,6 +359,10 @@ namespace DevExpress.XtraTreeList
 			else if ((e.KeyCode == Keys.Left || e.KeyCode == Keys.Right) && columns.Count > 0)
 			{
 				FocusedColumn = columns[Math.Max(0, Math.Min(columns.Count - 1, columns.IndexOf(FocusedColumn) + (e.KeyCode == Keys.Left ? -1 : 1)))];
+			}
+			else if (e.KeyCode == Keys.F2)
+			{
+				ShowEditor();
 			}
 			else if (InplaceEditor.IsTypingKey(e))
 			{
