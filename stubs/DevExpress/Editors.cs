@@ -104,12 +104,14 @@ namespace DevExpress.XtraEditors
 			ProcessClick(e.Location);
 		}
 
+		/// <summary>KeyDown handlers first, then the host, even when a handler closed the editor.</summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
+			Action<KeyEventArgs> owner = OwnerKeyDown;
 			base.OnKeyDown(e);
 			if (!e.Handled)
 			{
-				OwnerKeyDown?.Invoke(e);
+				owner?.Invoke(e);
 			}
 		}
 	}

@@ -194,9 +194,9 @@ namespace DevExpress.XtraTreeList
 			List<TreeListNode> old = mNodes;
 			mNodes = (mDataSource as IList ?? new object[0]).Cast<object>().Select(record => old.Find(node => node.Record == record) ?? new TreeListNode(this, record)).ToList();
 			Selection.Set(Selection.Where(node => !mNodes.Contains(node)), false);
-			if (mFocusedNode != null && !mNodes.Contains(mFocusedNode))
+			if (mFocusedNode == null || !mNodes.Contains(mFocusedNode))
 			{
-				FocusedNode = mNodes.LastOrDefault();
+				FocusedNode = mFocusedNode == null ? mNodes.FirstOrDefault() : mNodes.LastOrDefault();
 			}
 			Invalidate();
 		}
@@ -215,12 +215,13 @@ namespace DevExpress.XtraTreeList
 			}
 		}
 
+		/// <summary>The focused column; the first visible one until another is focused.</summary>
 		public TreeListColumn FocusedColumn
 		{
-			get { return mFocusedColumn; }
+			get { return mFocusedColumn != null && Columns.Contains(mFocusedColumn) ? mFocusedColumn : Columns.VisibleColumns.FirstOrDefault(); }
 			set
 			{
-				if (value != mFocusedColumn && CloseEditorForFocusChange())
+				if (value != FocusedColumn && CloseEditorForFocusChange())
 				{
 					mFocusedColumn = value;
 					Invalidate();
@@ -276,7 +277,7 @@ namespace DevExpress.XtraTreeList
 			CellInfo cell = ViewInfo.RowsInfo[FocusedNode]?[FocusedColumn];
 			if (ActiveEditor == null && cell != null && CanShowEditor)
 			{
-				ActiveEditor = InplaceEditor.Show(this, EditorItem(FocusedColumn), cell.Bounds, GetNodeValue(FocusedNode, FocusedColumn), ProcessEditorKey);
+				ActiveEditor = InplaceEditor.Show(this, EditorItem(FocusedColumn), cell.Bounds, GetNodeValue(FocusedNode, FocusedColumn), ProcessKey);
 				ShownEditor?.Invoke(this, EventArgs.Empty);
 			}
 		}
@@ -341,18 +342,32 @@ namespace DevExpress.XtraTreeList
 			return key == Keys.Up || key == Keys.Down || key == Keys.Left || key == Keys.Right || key == Keys.Enter || base.IsInputKey(keyData);
 		}
 
-		/// <summary>KeyDown handlers first; then arrows move the focus, and F2 or a typed key opens the editor.</summary>
+		/// <summary>KeyDown handlers first, then the tree list's own handling of the key.</summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
-			if (e.Handled || ActiveEditor != null)
+			if (!e.Handled)
 			{
+				ProcessKey(e);
+			}
+		}
+
+		/// <summary>
+		/// A key on the tree list or, unhandled, in its editor: Enter and Escape end the edit; without
+		/// an editor arrows move the focus, and F2 or a typed key opens the editor.
+		/// </summary>
+		private void ProcessKey(KeyEventArgs e)
+		{
+			if (ActiveEditor != null)
+			{
+				InplaceEditor.ProcessEditorKey(e, CloseEditor, HideEditor);
 				return;
 			}
 			List<TreeListColumn> columns = Columns.VisibleColumns;
 			if ((e.KeyCode == Keys.Up || e.KeyCode == Keys.Down) && mNodes.Count > 0)
 			{
 				int index = Math.Max(0, Math.Min(mNodes.Count - 1, mNodes.IndexOf(FocusedNode) + (e.KeyCode == Keys.Up ? -1 : 1)));
+				mSelectionAnchor = mSelectionAnchor ?? FocusedNode;
 				FocusedNode = mNodes[index];
 				Select(FocusedNode, e.Shift ? Keys.Shift : Keys.None);
 			}
@@ -371,11 +386,6 @@ namespace DevExpress.XtraTreeList
 			}
 		}
 
-		private void ProcessEditorKey(KeyEventArgs e)
-		{
-			InplaceEditor.ProcessEditorKey(e, CloseEditor, HideEditor);
-		}
-
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
 			base.OnKeyPress(e);
@@ -385,14 +395,15 @@ namespace DevExpress.XtraTreeList
 			}
 		}
 
-		/// <summary>A plain click selects the node alone; Shift extends from the last one, Control toggles.</summary>
+		/// <summary>A plain click selects the node alone; with MultiSelect, Shift extends from the last one and Control toggles.</summary>
 		private void Select(TreeListNode node, Keys modifiers)
 		{
-			if (!OptionsSelection.MultiSelect || (modifiers & (Keys.Shift | Keys.Control)) == 0)
+			modifiers = OptionsSelection.MultiSelect ? modifiers : Keys.None;
+			if ((modifiers & Keys.Control) == 0)
 			{
 				Selection.Clear();
 			}
-			if ((modifiers & Keys.Shift) != 0 && OptionsSelection.MultiSelect && mSelectionAnchor != null)
+			if ((modifiers & Keys.Shift) != 0 && mSelectionAnchor != null)
 			{
 				int from = mNodes.IndexOf(mSelectionAnchor), to = mNodes.IndexOf(node);
 				Selection.Add(mNodes.GetRange(Math.Min(from, to), Math.Abs(from - to) + 1));
