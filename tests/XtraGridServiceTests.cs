@@ -34,7 +34,6 @@ namespace Vector.UtilityFunctions.Tests
 		public XtraGridServiceTests()
 		{
 			mGrid = new GridControl { Size = new Size(300, 150), MainView = mView };
-			mView.GridControl = mGrid;
 			mView.Columns.AddRange(new[] { mText, mFlag, mOther });
 			mGrid.DataSource = mRows;
 		}

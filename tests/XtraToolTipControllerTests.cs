@@ -22,7 +22,6 @@ namespace Vector.UtilityFunctions.Tests
 			controller.GetActiveObjectInfo += (sender, e) => e.Info = new ToolTipControlInfo(1, Tip);
 			GridView view = new GridView();
 			GridControl grid = new GridControl { Size = new Size(300, 100), MainView = view, ToolTipController = controller };
-			view.GridControl = grid;
 			view.Columns.Add(new GridColumn { FieldName = "Text", Visible = true });
 			grid.DataSource = new BindingList<TestRow> { new TestRow(), new TestRow() };
 			using (Form form = Ui.Show(300, 100, grid))

@@ -54,7 +54,11 @@ namespace DevExpress.XtraGrid
 			set
 			{
 				mMainView = value;
-				View?.RefreshData();
+				if (View != null)
+				{
+					View.GridControl = this;
+					View.RefreshData();
+				}
 			}
 		}
 
