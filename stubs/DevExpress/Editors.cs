@@ -2,6 +2,7 @@
 // registry): only the types and members that Vector.UtilityFunctions uses, with plain state-based
 // behaviour and plain text-and-rectangle drawing. Not the vendor's code.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -279,9 +280,46 @@ namespace DevExpress.XtraEditors
 			}
 		}
 	}
+	/// <summary>The rows a grid or tree list shows: an IList, followed through ListChanged where it is an IBindingList.</summary>
+	internal class BoundList
+	{
+		private readonly Action mChanged;
+		private IBindingList mBindingList;
+
+		internal BoundList(Action changed) { mChanged = changed; }
+
+		internal object Source { get; private set; }
+		internal IList List { get { return Source as IList; } }
+
+		internal void Bind(object source)
+		{
+			if (mBindingList != null)
+			{
+				mBindingList.ListChanged -= OnListChanged;
+			}
+			Source = source;
+			mBindingList = source as IBindingList;
+			if (mBindingList != null)
+			{
+				mBindingList.ListChanged += OnListChanged;
+			}
+			mChanged();
+		}
+
+		private void OnListChanged(object sender, ListChangedEventArgs e) { mChanged(); }
+	}
+
 	/// <summary>What a grid and a tree list share: their in-place editor, its keys and the cell drawing.</summary>
 	internal static class InplaceEditor
 	{
+		/// <summary>Raises ShowingEditor; true when no handler cancelled.</summary>
+		internal static bool ShowingEditorAllows(object sender, CancelEventHandler showingEditor)
+		{
+			CancelEventArgs e = new CancelEventArgs();
+			showingEditor?.Invoke(sender, e);
+			return !e.Cancel;
+		}
+
 		/// <summary>Makes the item's editor, shows it over the cell with the value and focuses it.</summary>
 		internal static BaseEdit Show(Control host, RepositoryItem item, Rectangle bounds, object value, Action<KeyEventArgs> keyDown)
 		{

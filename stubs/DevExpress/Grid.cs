@@ -30,13 +30,13 @@ namespace DevExpress.XtraGrid
 	{
 		public const int NewItemRowHandle = -2147483647;
 
-		private object mDataSource;
-		private IBindingList mBoundList;
+		private readonly BoundList mRows;
 		private BaseView mMainView;
 		private Point mHoveredCell = new Point(-1, -1);
 
 		public GridControl()
 		{
+			mRows = new BoundList(() => View?.RefreshData());
 			SetStyle(ControlStyles.Selectable | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw, true);
 			BackColor = SystemColors.Window;
 		}
@@ -65,34 +65,19 @@ namespace DevExpress.XtraGrid
 		/// <summary>The rows: an IList (a BindingSource or IBindingList too), followed through ListChanged.</summary>
 		public object DataSource
 		{
-			get { return mDataSource; }
-			set
-			{
-				if (mBoundList != null)
-				{
-					mBoundList.ListChanged -= OnListChanged;
-				}
-				mDataSource = value;
-				mBoundList = value as IBindingList;
-				if (mBoundList != null)
-				{
-					mBoundList.ListChanged += OnListChanged;
-				}
-				View?.RefreshData();
-			}
+			get { return mRows.Source; }
+			set { mRows.Bind(value); }
 		}
 
 		public event KeyEventHandler ProcessGridKey;
 		public event KeyEventHandler EditorKeyDown;
 
 		internal GridView View { get { return mMainView as GridView; } }
-		internal IList List { get { return mDataSource as IList; } }
+		internal IList List { get { return mRows.List; } }
 
 		internal void RaiseProcessGridKey(KeyEventArgs e) { ProcessGridKey?.Invoke(this, e); }
 
 		internal void RaiseEditorKeyDown(KeyEventArgs e) { EditorKeyDown?.Invoke(this, e); }
-
-		private void OnListChanged(object sender, ListChangedEventArgs e) { View?.RefreshData(); }
 
 		protected override bool IsInputKey(Keys keyData)
 		{
@@ -654,13 +639,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			get
 			{
-				if (FocusedColumn == null || !FocusedColumn.OptionsColumn.AllowEdit || (!IsValidRowHandle(FocusedRowHandle) && !IsNewItemRow(FocusedRowHandle)))
-				{
-					return false;
-				}
-				CancelEventArgs e = new CancelEventArgs();
-				ShowingEditor?.Invoke(this, e);
-				return !e.Cancel;
+				return FocusedColumn != null && FocusedColumn.OptionsColumn.AllowEdit && (IsValidRowHandle(FocusedRowHandle) || IsNewItemRow(FocusedRowHandle))
+					&& InplaceEditor.ShowingEditorAllows(this, ShowingEditor);
 			}
 		}
 

@@ -133,8 +133,7 @@ namespace DevExpress.XtraTreeList
 		private readonly RepositoryItemTextEdit mDefaultTextItem = new RepositoryItemTextEdit();
 		private readonly RepositoryItemCheckEdit mDefaultCheckItem = new RepositoryItemCheckEdit();
 		private List<TreeListNode> mNodes = new List<TreeListNode>();
-		private object mDataSource;
-		private IBindingList mBoundList;
+		private readonly BoundList mRows;
 		private TreeListNode mFocusedNode;
 		private TreeListColumn mFocusedColumn;
 		private TreeListViewInfo mViewInfo;
@@ -147,6 +146,7 @@ namespace DevExpress.XtraTreeList
 		{
 			SetStyle(ControlStyles.Selectable | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw, true);
 			BackColor = SystemColors.Window;
+			mRows = new BoundList(OnListChanged);
 			Columns = new TreeListColumnCollection(this);
 			Selection = new TreeListMultiSelection(this);
 		}
@@ -170,29 +170,16 @@ namespace DevExpress.XtraTreeList
 		/// <summary>The items; one flat node each, following the list's ListChanged.</summary>
 		public object DataSource
 		{
-			get { return mDataSource; }
-			set
-			{
-				if (mBoundList != null)
-				{
-					mBoundList.ListChanged -= OnListChanged;
-				}
-				mDataSource = value;
-				mBoundList = value as IBindingList;
-				if (mBoundList != null)
-				{
-					mBoundList.ListChanged += OnListChanged;
-				}
-				OnListChanged(this, null);
-			}
+			get { return mRows.Source; }
+			set { mRows.Bind(value); }
 		}
 
 		internal List<TreeListNode> Nodes { get { return mNodes; } }
 
-		private void OnListChanged(object sender, ListChangedEventArgs e)
+		private void OnListChanged()
 		{
 			List<TreeListNode> old = mNodes;
-			mNodes = (mDataSource as IList ?? new object[0]).Cast<object>().Select(record => old.Find(node => node.Record == record) ?? new TreeListNode(this, record)).ToList();
+			mNodes = (mRows.List ?? new object[0]).Cast<object>().Select(record => old.Find(node => node.Record == record) ?? new TreeListNode(this, record)).ToList();
 			Selection.Set(Selection.Where(node => !mNodes.Contains(node)), false);
 			if (mFocusedNode == null || !mNodes.Contains(mFocusedNode))
 			{
@@ -236,7 +223,7 @@ namespace DevExpress.XtraTreeList
 
 		internal PropertyDescriptor Property(TreeListColumn column)
 		{
-			return mDataSource == null || column.FieldName == null ? null : ListBindingHelper.GetListItemProperties(mDataSource).Find(column.FieldName, false);
+			return DataSource == null || column.FieldName == null ? null : ListBindingHelper.GetListItemProperties(DataSource).Find(column.FieldName, false);
 		}
 
 		internal object GetNodeValue(TreeListNode node, TreeListColumn column) { return Property(column)?.GetValue(node.Record); }
@@ -257,13 +244,7 @@ namespace DevExpress.XtraTreeList
 		{
 			get
 			{
-				if (FocusedNode == null || FocusedColumn == null || !FocusedColumn.OptionsColumn.AllowEdit)
-				{
-					return false;
-				}
-				CancelEventArgs e = new CancelEventArgs();
-				ShowingEditor?.Invoke(this, e);
-				return !e.Cancel;
+				return FocusedNode != null && FocusedColumn != null && FocusedColumn.OptionsColumn.AllowEdit && InplaceEditor.ShowingEditorAllows(this, ShowingEditor);
 			}
 		}
 
