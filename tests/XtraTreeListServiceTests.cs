@@ -250,7 +250,6 @@ namespace Vector.UtilityFunctions.Tests
 
 			Ui.Press(mTree.ActiveEditor, Keys.Escape);
 			mOther.ColumnEdit = ButtonItem(Keys.F5);
-			mTree.Refresh();
 			Ui.Press(mTree, Keys.F5);
 			Assert.Equal(1, mPressed);
 		}

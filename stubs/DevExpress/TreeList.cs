@@ -119,7 +119,7 @@ namespace DevExpress.XtraTreeList
 					mNodes.Add(node);
 				}
 			}
-			mTreeList.Invalidate();
+			mTreeList.LayoutChanged();
 		}
 
 		public IEnumerator<TreeListNode> GetEnumerator() { return mNodes.GetEnumerator(); }
@@ -185,7 +185,7 @@ namespace DevExpress.XtraTreeList
 			{
 				FocusedNode = mFocusedNode == null ? mNodes.FirstOrDefault() : mNodes.LastOrDefault();
 			}
-			Invalidate();
+			LayoutChanged();
 		}
 
 		public TreeListNode FocusedNode
@@ -196,7 +196,7 @@ namespace DevExpress.XtraTreeList
 				if (value != mFocusedNode && CloseEditorForFocusChange())
 				{
 					mFocusedNode = value;
-					Invalidate();
+					LayoutChanged();
 					FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(value));
 				}
 			}
@@ -211,7 +211,7 @@ namespace DevExpress.XtraTreeList
 				if (value != FocusedColumn && CloseEditorForFocusChange())
 				{
 					mFocusedColumn = value;
-					Invalidate();
+					LayoutChanged();
 					FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(value));
 				}
 			}
@@ -234,7 +234,7 @@ namespace DevExpress.XtraTreeList
 			if (property != null)
 			{
 				property.SetValue(node.Record, value);
-				Invalidate();
+				LayoutChanged();
 				CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column, value));
 			}
 		}
@@ -311,10 +311,17 @@ namespace DevExpress.XtraTreeList
 			return hitInfo;
 		}
 
-		public new void Invalidate()
+		/// <summary>Drops the layout and repaints.</summary>
+		internal void LayoutChanged()
 		{
 			mViewInfo = null;
-			base.Invalidate();
+			Invalidate();
+		}
+
+		protected override void OnSizeChanged(EventArgs e)
+		{
+			base.OnSizeChanged(e);
+			LayoutChanged();
 		}
 
 		protected override bool IsInputKey(Keys keyData)
@@ -477,11 +484,22 @@ namespace DevExpress.XtraTreeList.Columns
 {
 	public class TreeListColumn
 	{
+		private RepositoryItem mColumnEdit;
+
 		public string FieldName { get; set; }
-		public RepositoryItem ColumnEdit { get; set; }
 		public int VisibleIndex { get; set; } = -1;
 		public int Width { get; set; } = 75;
 		public ColumnOptions OptionsColumn { get; } = new ColumnOptions();
+
+		public RepositoryItem ColumnEdit
+		{
+			get { return mColumnEdit; }
+			set
+			{
+				mColumnEdit = value;
+				TreeList?.LayoutChanged();
+			}
+		}
 
 		/// <summary>The type of the bound property.</summary>
 		public Type ColumnType { get { return TreeList?.Property(this)?.PropertyType ?? typeof(object); } }
@@ -503,7 +521,7 @@ namespace DevExpress.XtraTreeList.Columns
 		{
 			item.TreeList = mTreeList;
 			base.InsertItem(index, item);
-			mTreeList.Invalidate();
+			mTreeList.LayoutChanged();
 		}
 	}
 }
