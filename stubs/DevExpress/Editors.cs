@@ -612,8 +612,7 @@ namespace DevExpress.XtraEditors.Registrator
 	[AttributeUsage(AttributeTargets.Class)]
 	public class UserRepositoryItemAttribute : Attribute
 	{
-		public UserRepositoryItemAttribute(string registerMethodName) { RegisterMethodName = registerMethodName; }
-		public string RegisterMethodName { get; }
+		public UserRepositoryItemAttribute(string registerMethodName) { }
 	}
 }
 

@@ -276,13 +276,8 @@ namespace DevExpress.XtraGrid.Views.Base
 
 	public class FocusedRowChangedEventArgs : EventArgs
 	{
-		public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
-		{
-			PrevFocusedRowHandle = prevFocusedRowHandle;
-			FocusedRowHandle = focusedRowHandle;
-		}
+		public FocusedRowChangedEventArgs(int focusedRowHandle) { FocusedRowHandle = focusedRowHandle; }
 
-		public int PrevFocusedRowHandle { get; }
 		public int FocusedRowHandle { get; }
 	}
 
@@ -290,13 +285,8 @@ namespace DevExpress.XtraGrid.Views.Base
 
 	public class FocusedColumnChangedEventArgs : EventArgs
 	{
-		public FocusedColumnChangedEventArgs(GridColumn prevFocusedColumn, GridColumn focusedColumn)
-		{
-			PrevFocusedColumn = prevFocusedColumn;
-			FocusedColumn = focusedColumn;
-		}
+		public FocusedColumnChangedEventArgs(GridColumn focusedColumn) { FocusedColumn = focusedColumn; }
 
-		public GridColumn PrevFocusedColumn { get; }
 		public GridColumn FocusedColumn { get; }
 	}
 
@@ -320,14 +310,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
 	public class ValidateRowEventArgs : EventArgs
 	{
-		public ValidateRowEventArgs(int rowHandle, object row)
-		{
-			RowHandle = rowHandle;
-			Row = row;
-		}
+		public ValidateRowEventArgs(int rowHandle) { RowHandle = rowHandle; }
 
 		public int RowHandle { get; }
-		public object Row { get; }
 	}
 
 	public delegate void ValidateRowEventHandler(object sender, ValidateRowEventArgs e);
@@ -556,10 +541,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 				{
 					CommitNewRow();
 				}
-				int previous = mFocusedRowHandle;
 				mFocusedRowHandle = value;
 				Invalidate();
-				FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, value));
+				FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(value));
 			}
 		}
 
@@ -573,10 +557,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 				{
 					return;
 				}
-				GridColumn previous = FocusedColumn;
 				mFocusedColumn = value;
 				Invalidate();
-				FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(previous, value));
+				FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(value));
 			}
 		}
 
@@ -755,7 +738,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		private int CommitNewRow()
 		{
-			ValidateRow?.Invoke(this, new ValidateRowEventArgs(GridControl.NewItemRowHandle, mNewRow));
+			ValidateRow?.Invoke(this, new ValidateRowEventArgs(GridControl.NewItemRowHandle));
 			if (mNewRow == null)
 			{
 				return -1;

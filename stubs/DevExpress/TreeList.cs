@@ -47,14 +47,12 @@ namespace DevExpress.XtraTreeList
 
 	public class CellValueChangedEventArgs : EventArgs
 	{
-		public CellValueChangedEventArgs(TreeListNode node, TreeListColumn column, object value)
+		public CellValueChangedEventArgs(TreeListColumn column, object value)
 		{
-			Node = node;
 			Column = column;
 			Value = value;
 		}
 
-		public TreeListNode Node { get; }
 		public TreeListColumn Column { get; }
 		public object Value { get; }
 	}
@@ -235,7 +233,7 @@ namespace DevExpress.XtraTreeList
 			{
 				property.SetValue(node.Record, value);
 				LayoutChanged();
-				CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, column, value));
+				CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(column, value));
 			}
 		}
 

@@ -148,8 +148,7 @@ namespace DevExpress.Utils
 
 	public class ToolTipControlInfo
 	{
-		public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
-		public object Object { get; }
+		public ToolTipControlInfo(object obj, string text) { Text = text; }
 		public string Text { get; }
 	}
 
@@ -195,13 +194,8 @@ namespace DevExpress.Utils
 
 	public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
 	{
-		public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point position)
-		{
-			SelectedControl = control;
-			ControlMousePosition = position;
-		}
+		public ToolTipControllerGetActiveObjectInfoEventArgs(Point position) { ControlMousePosition = position; }
 
-		public Control SelectedControl { get; }
 		public Point ControlMousePosition { get; }
 		public ToolTipControlInfo Info { get; set; }
 	}
@@ -247,7 +241,7 @@ namespace DevExpress.Utils
 		/// <summary>Asks the handlers what to show at the position and shows it, or hides the hint.</summary>
 		internal void ProcessMouse(Control control, Point position)
 		{
-			ToolTipControllerGetActiveObjectInfoEventArgs e = new ToolTipControllerGetActiveObjectInfoEventArgs(control, position);
+			ToolTipControllerGetActiveObjectInfoEventArgs e = new ToolTipControllerGetActiveObjectInfoEventArgs(position);
 			GetActiveObjectInfo?.Invoke(this, e);
 			HideHint();
 			if (e.Info != null)
