@@ -87,9 +87,11 @@ namespace Vector.UtilityFunctions.Tests
 			Ui.Keys("+{DOWN}");
 			Ui.Keys("+{DOWN}");
 			Assert.Equal(3, mTree.Selection.Count);
+			mTree.FocusedColumn = mOther;
 
 			Ui.Click(mTree, CellPoint(2, mText));
 			Assert.Equal(3, mTree.Selection.Count);
+			Assert.Same(mText, mTree.FocusedColumn);
 			mTree.ActiveEditor.Text = "same";
 			Ui.Keys("{ENTER}");
 

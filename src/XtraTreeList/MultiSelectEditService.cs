@@ -49,6 +49,8 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 				return;
 			}
 
+			mTreeList.FocusedColumn = hitInfo.Column;
+
 			if(!mTreeList.OptionsBehavior.ShowEditorOnMouseUp) {
 				mTreeList.ShowEditor();
 			} else {
