@@ -87,6 +87,9 @@ namespace DevExpress.XtraEditors
 		/// <summary>A click at the point (a button press, a check box toggle).</summary>
 		internal virtual void ProcessClick(Point point) { }
 
+		/// <summary>The mouse down that opened the editor, at the point in the editor's coordinates.</summary>
+		internal void ProcessMouseDown(Point point) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0)); }
+
 		/// <summary>A key the host forwards to the editor, as if typed into it.</summary>
 		internal void ProcessKey(KeyEventArgs e) { OnKeyDown(e); }
 
@@ -192,6 +195,8 @@ namespace DevExpress.XtraEditors
 			TextEditViewInfo viewInfo = (TextEditViewInfo)ViewInfo;
 			RepositoryItemButtonEdit buttonItem = Properties as RepositoryItemButtonEdit;
 			mMaskBox.Bounds = viewInfo.MaskBoxRect;
+			// The text box shows the text, so the painter draws none under it.
+			viewInfo.DisplayText = viewInfo.MaskBoxRect.IsEmpty ? null : string.Empty;
 			mMaskBox.Visible = !viewInfo.MaskBoxRect.IsEmpty;
 			mMaskBox.ReadOnly = Properties.ReadOnly || (buttonItem != null && buttonItem.TextEditStyle == TextEditStyles.DisableTextEditor);
 		}
@@ -505,6 +510,9 @@ namespace DevExpress.XtraEditors.Repository
 			return (BaseEditViewInfo)Activator.CreateInstance(EditorRegistrationInfo.Default.Editors[EditorTypeName].ViewInfoType, this);
 		}
 
+		/// <summary>The value as a cell shows it.</summary>
+		internal virtual string GetDisplayText(object value) { return Convert.ToString(value); }
+
 		void ISupportInitialize.BeginInit() { }
 
 		void ISupportInitialize.EndInit() { }
@@ -515,6 +523,8 @@ namespace DevExpress.XtraEditors.Repository
 		public override string EditorTypeName { get { return "TextEdit"; } }
 		public FormatInfo EditFormat { get; } = new FormatInfo();
 		public FormatInfo DisplayFormat { get; } = new FormatInfo();
+
+		internal override string GetDisplayText(object value) { return DisplayFormat.GetDisplayText(value); }
 
 		public event ConvertEditValueEventHandler ParseEditValue;
 
@@ -774,7 +784,7 @@ namespace DevExpress.XtraEditors.Drawing
 			if (checkInfo == null)
 			{
 				info.Cache.FillRectangle(viewInfo.PaintAppearance.GetBackBrush(info.Cache), viewInfo.Bounds);
-				DrawText(info, DisplayText(viewInfo), viewInfo.PaintAppearance.ForeColor, viewInfo.Bounds);
+				DrawDisplayText(info, viewInfo.Bounds);
 				return;
 			}
 			bool disabled = (checkInfo.AllowOverridedState ? checkInfo.OverridedState : checkInfo.State) == ObjectState.Disabled;
@@ -792,9 +802,12 @@ namespace DevExpress.XtraEditors.Drawing
 			return !string.IsNullOrEmpty(button.Caption) ? button.Caption : button.Kind == ButtonPredefines.Delete ? "X" : "...";
 		}
 
-		internal static string DisplayText(BaseEditViewInfo viewInfo)
+		/// <summary>The display text (the host's, else the item's formatted value) in the bounds, right of the error mark if one is shown.</summary>
+		internal static void DrawDisplayText(ControlGraphicsInfoArgs info, Rectangle bounds)
 		{
-			return viewInfo.DisplayText ?? Convert.ToString(viewInfo.EditValue);
+			BaseEditViewInfo viewInfo = info.ViewInfo;
+			int left = viewInfo.ShowErrorIcon ? Math.Max(bounds.Left, viewInfo.Bounds.X + 16) : bounds.Left;
+			DrawText(info, viewInfo.DisplayText ?? viewInfo.Item.GetDisplayText(viewInfo.EditValue), viewInfo.PaintAppearance.ForeColor, Rectangle.FromLTRB(left, bounds.Top, bounds.Right, bounds.Bottom));
 		}
 
 		internal static void DrawText(ControlGraphicsInfoArgs info, string text, Color color, Rectangle bounds)
@@ -812,7 +825,7 @@ namespace DevExpress.XtraEditors.Drawing
 			if (!viewInfo.MaskBoxRect.IsEmpty)
 			{
 				info.Cache.FillRectangle(viewInfo.PaintAppearance.GetBackBrush(info.Cache), viewInfo.MaskBoxRect);
-				DrawText(info, DisplayText(viewInfo), viewInfo.PaintAppearance.ForeColor, viewInfo.MaskBoxRect);
+				DrawDisplayText(info, viewInfo.MaskBoxRect);
 			}
 		}
 	}

@@ -648,11 +648,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 			}
 		}
 
-		/// <summary>Opens the editor and passes it the click of the last mouse down.</summary>
+		/// <summary>Opens the editor and passes it the last mouse down.</summary>
 		public void ShowEditorByMouse()
 		{
 			ShowEditor();
-			ActiveEditor?.ProcessClick(new Point(mMouseDownPoint.X - ActiveEditor.Left, mMouseDownPoint.Y - ActiveEditor.Top));
+			ActiveEditor?.ProcessMouseDown(new Point(mMouseDownPoint.X - ActiveEditor.Left, mMouseDownPoint.Y - ActiveEditor.Top));
 		}
 
 		/// <summary>
@@ -675,7 +675,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				{
 					BaseContainerValidateEditorEventArgs e = new BaseContainerValidateEditorEventArgs(editor.EditValue);
 					ValidatingEditor?.Invoke(this, e);
-					if (!e.Valid)
+					if (!e.Valid || !TryConvert(FocusedColumn, e.Value, out value))
 					{
 						InvalidValueExceptionEventArgs invalid = new InvalidValueExceptionEventArgs();
 						InvalidValueException?.Invoke(this, invalid);
@@ -685,7 +685,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 						}
 						return;
 					}
-					value = e.Value;
 				}
 				DetachEditor();
 				if (editor.IsModified)
@@ -817,6 +816,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 			return Rectangle.Empty;
 		}
 
+		/// <summary>The value as the column's property type takes it; false when that type cannot take it.</summary>
+		private bool TryConvert(GridColumn column, object value, out object converted)
+		{
+			Type type = Property(column)?.PropertyType;
+			converted = value;
+			try
+			{
+				converted = value == null || type == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type);
+				return true;
+			}
+			catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
+			{
+				return false;
+			}
+		}
+
 		private PropertyDescriptor Property(GridColumn column)
 		{
 			return GridControl?.DataSource == null || column?.FieldName == null ? null : ListBindingHelper.GetListItemProperties(GridControl.DataSource).Find(column.FieldName, false);
@@ -847,7 +862,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 					Rectangle columnBounds = ColumnBounds(column);
 					RepositoryItem item = GetRowCellRepositoryItem(rowHandle, column);
 					object value = GetRowCellValue(rowHandle, column);
-					CustomColumnDisplayTextEventArgs text = new CustomColumnDisplayTextEventArgs(column, value, value == null ? string.Empty : value.ToString());
+					CustomColumnDisplayTextEventArgs text = new CustomColumnDisplayTextEventArgs(column, value, item.GetDisplayText(value));
 					CustomColumnDisplayText?.Invoke(this, text);
 					BaseEditViewInfo viewInfo = item.CreateViewInfo();
 					viewInfo.Bounds = new Rectangle(0, 0, columnBounds.Width, RowHeightInPixels);

@@ -14,7 +14,6 @@ using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraTreeList.Columns;
@@ -447,7 +446,7 @@ namespace DevExpress.XtraTreeList
 		private void ShowEditorByMouse()
 		{
 			ShowEditor();
-			ActiveEditor?.ProcessClick(new Point(mMouseDownPoint.X - ActiveEditor.Left, mMouseDownPoint.Y - ActiveEditor.Top));
+			ActiveEditor?.ProcessMouseDown(new Point(mMouseDownPoint.X - ActiveEditor.Left, mMouseDownPoint.Y - ActiveEditor.Top));
 		}
 
 		/// <summary>Header, then each cell: CustomDrawNodeCell, then the plain cell and grid lines.</summary>
@@ -468,8 +467,7 @@ namespace DevExpress.XtraTreeList
 						AppearanceObject appearance = (Selection.Contains(row.Node) ? (Focused || ActiveEditor != null ? Appearance.SelectedRow : Appearance.HideSelectionRow)
 							: mNodes.IndexOf(row.Node) % 2 == 1 ? Appearance.EvenRow : Appearance.Row).Clone();
 						CustomDrawNodeCell?.Invoke(this, new CustomDrawNodeCellEventArgs(e.Graphics, row.Node, cell.Column, cell.EditorViewInfo, appearance));
-						string painter = cell.EditorViewInfo is CheckEditViewInfo ? "CheckEdit" : "TextEdit";
-						InplaceEditor.DrawCell(cache, cell.EditorViewInfo, cell.Item?.Painter ?? EditorRegistrationInfo.Default.Editors[painter].Painter, appearance, Point.Empty);
+						InplaceEditor.DrawCell(cache, cell.EditorViewInfo, cell.Item.Painter, appearance, Point.Empty);
 						e.Graphics.DrawRectangle(Appearance.HorzLine.GetBackPen(cache), cell.Bounds.X, cell.Bounds.Y, cell.Bounds.Width - 1, cell.Bounds.Height - 1);
 					}
 				}
@@ -563,7 +561,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
 		public TreeListColumn Column { get; }
 		public Rectangle Bounds { get; }
 
-		/// <summary>The column's repository item; null when the column has none.</summary>
+		/// <summary>The repository item the cell is edited with: the column's, else the tree list's default.</summary>
 		public RepositoryItem Item { get; }
 
 		/// <summary>The cell editor's view info, in the tree list's coordinates.</summary>
@@ -603,11 +601,12 @@ namespace DevExpress.XtraTreeList.ViewInfo
 				foreach (TreeListColumn column in treeList.Columns.VisibleColumns)
 				{
 					Rectangle bounds = new Rectangle(treeList.Columns.Left(column), top, column.Width, treeList.RowHeight);
-					BaseEditViewInfo viewInfo = column.ColumnEdit?.CreateViewInfo() ?? (column.ColumnType == typeof(bool) ? (BaseEditViewInfo)new CheckEditViewInfo(null) : new TextEditViewInfo(null));
+					RepositoryItem item = treeList.EditorItem(column);
+					BaseEditViewInfo viewInfo = item.CreateViewInfo();
 					viewInfo.Bounds = bounds;
 					viewInfo.EditValue = treeList.GetNodeValue(node, column);
 					viewInfo.CalcViewInfo(null);
-					cells.Add(new CellInfo(column, bounds, column.ColumnEdit, viewInfo));
+					cells.Add(new CellInfo(column, bounds, item, viewInfo));
 				}
 				RowsInfo.Add(new RowInfo(node, cells));
 				top += treeList.RowHeight;
