@@ -87,8 +87,8 @@ namespace DevExpress.XtraEditors
 		/// <summary>A click at the point (a button press, a check box toggle).</summary>
 		internal virtual void ProcessClick(Point point) { }
 
-		/// <summary>The mouse down that opened the editor, at the point in the editor's coordinates.</summary>
-		internal void ProcessMouseDown(Point point) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0)); }
+		/// <summary>The mouse down that opened the editor, at the point in its host's coordinates.</summary>
+		internal void ProcessMouseDown(Point point) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, point.X - Left, point.Y - Top, 0)); }
 
 		/// <summary>A key the host forwards to the editor, as if typed into it.</summary>
 		internal void ProcessKey(KeyEventArgs e) { OnKeyDown(e); }

@@ -606,10 +606,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			{
 				return;
 			}
-			if (value != null && !property.PropertyType.IsInstanceOfType(value))
-			{
-				value = Convert.ChangeType(value, property.PropertyType);
-			}
+			value = ConvertValue(property.PropertyType, value);
 			property.SetValue(row, value);
 			Invalidate();
 			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
@@ -652,7 +649,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public void ShowEditorByMouse()
 		{
 			ShowEditor();
-			ActiveEditor?.ProcessMouseDown(new Point(mMouseDownPoint.X - ActiveEditor.Left, mMouseDownPoint.Y - ActiveEditor.Top));
+			ActiveEditor?.ProcessMouseDown(mMouseDownPoint);
 		}
 
 		/// <summary>
@@ -819,17 +816,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>The value as the column's property type takes it; false when that type cannot take it.</summary>
 		private bool TryConvert(GridColumn column, object value, out object converted)
 		{
-			Type type = Property(column)?.PropertyType;
 			converted = value;
 			try
 			{
-				converted = value == null || type == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type);
+				converted = ConvertValue(Property(column)?.PropertyType, value);
 				return true;
 			}
 			catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
 			{
 				return false;
 			}
+		}
+
+		/// <summary>The value as the type takes it; throws when the type cannot take it.</summary>
+		private static object ConvertValue(Type type, object value)
+		{
+			return value == null || type == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type);
 		}
 
 		private PropertyDescriptor Property(GridColumn column)

@@ -446,7 +446,7 @@ namespace DevExpress.XtraTreeList
 		private void ShowEditorByMouse()
 		{
 			ShowEditor();
-			ActiveEditor?.ProcessMouseDown(new Point(mMouseDownPoint.X - ActiveEditor.Left, mMouseDownPoint.Y - ActiveEditor.Top));
+			ActiveEditor?.ProcessMouseDown(mMouseDownPoint);
 		}
 
 		/// <summary>Header, then each cell: CustomDrawNodeCell, then the plain cell and grid lines.</summary>
