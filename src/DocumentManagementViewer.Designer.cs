@@ -40,15 +40,16 @@ namespace Vector.UtilityFunctions
 			DevExpress.Utils.SerializableAppearanceObject serializableAppearanceObject8 = new DevExpress.Utils.SerializableAppearanceObject();
 			DevExpress.Utils.SerializableAppearanceObject serializableAppearanceObject9 = new DevExpress.Utils.SerializableAppearanceObject();
 			DevExpress.Utils.SerializableAppearanceObject serializableAppearanceObject10 = new DevExpress.Utils.SerializableAppearanceObject();
+			this.components = new System.ComponentModel.Container();
 			this.mGridControl = new DevExpress.XtraGrid.GridControl();
-			this.mContextMenu = new System.Windows.Forms.ContextMenuStrip();
+			this.mContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.mEditDocumentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.mRemoveDocumentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.mToolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
 			this.mEditPathToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.mToolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
 			this.mAddNewDocumentToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.mBindingSource = new System.Windows.Forms.BindingSource();
+			this.mBindingSource = new System.Windows.Forms.BindingSource(this.components);
 			this.mGridView = new DevExpress.XtraGrid.Views.Grid.GridView();
 			this.mGridColumnCheck = new DevExpress.XtraGrid.Columns.GridColumn();
 			this.mRepositoryItemCheckEdit = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
@@ -62,7 +63,7 @@ namespace Vector.UtilityFunctions
 			this.mRepositoryItemRemoveDocument_AllDisabled = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
 			this.mRepositoryItemEditRemoveDocument_FirstDisabled = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
 			this.mRepositoryItemCheckEdit_AllDisabled = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
-			this.mXtraToolTipController = new XtraToolTipController();
+			this.mXtraToolTipController = new XtraToolTipController(this.components);
 			this.mOpenFileDialog = new System.Windows.Forms.OpenFileDialog();
 			((System.ComponentModel.ISupportInitialize)(this.mGridControl)).BeginInit();
 			this.mContextMenu.SuspendLayout();

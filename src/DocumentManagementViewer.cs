@@ -333,7 +333,7 @@ namespace Vector.UtilityFunctions
 
 			// The old path is read before the edited value is committed, so the DocumentRemoved
 			// event below still gets the previous path.
-			string formerValue = ((DocumentManagementViewerItem)this.mGridView.GetFocusedRow()).DocumentPath; // don't use mGridColumnPathOrURL.AbsoluteIndex because it is perverted to -2147483647
+			string formerValue = (this.mGridView.GetFocusedRow() as DocumentManagementViewerItem)?.DocumentPath; // don't use mGridColumnPathOrURL.AbsoluteIndex because it is perverted to -2147483647
 
 			if (valueToCheck == string.Empty)
 			{

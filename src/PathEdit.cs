@@ -346,8 +346,8 @@ namespace Vector.UtilityFunctions
 		{
 			try
 			{
-				// Before creation the width is not final; an empty path has nothing to shorten.
-				if (Created && !string.IsNullOrEmpty(mFullPath))
+				// Before creation the width is not final. An empty path fits and clears the box.
+				if (Created)
 				{
 					// Deselect all selected text to prevent overflow exception on setting mTextBox.Text.
 					mTextBox.SelectedText = string.Empty;

@@ -124,9 +124,9 @@ namespace Vector.UtilityFunctions
 		{
 			// if the user pressed search with an empty search 
 			// window we do not want to show and add it to the history
-			if(mSearchText.Text == UtilityResources.SearchControlSearchTextEmpty)
+			if(mSearchText.Text == UtilityResources.SearchControlSearchTextEmpty || mSearchText.Text.Length == 0)
 			{
-				// Text equal to the cue string is treated as an empty search.
+				// An empty box, or text equal to the cue string, is treated as an empty search.
 				return;
 			}
 

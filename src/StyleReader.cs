@@ -142,7 +142,10 @@ namespace Vector.UtilityFunctions
             }
             catch (ArgumentException)
             {
-                return new Font(GetTooltipFont(), FontStyle.Bold);
+                using (Font bodyFont = GetTooltipFont())
+                {
+                    return new Font(bodyFont, FontStyle.Bold);
+                }
             }
         }
 

@@ -48,8 +48,14 @@ namespace Vector.UtilityFunctions {
         }
 
         public bool Add(int idx, Icon img) {
-            // The icon is converted to a new bitmap, and the collection then owns that bitmap.
-            return Add(idx, img.ToBitmap());
+            // The icon is converted to a new bitmap, and the collection then owns that bitmap; a
+            // refused bitmap is disposed.
+            Image bitmap = img.ToBitmap();
+            bool added = Add(idx, bitmap);
+            if(!added) {
+                bitmap.Dispose();
+            }
+            return added;
         }
 
         public bool Add(int idx, Image img) {

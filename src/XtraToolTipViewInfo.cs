@@ -69,7 +69,7 @@ namespace Vector.UtilityFunctions {
                     // Line, LinkLine の隣り合っている矩形情報の取得
                     FieldInfo blockBoundsField = typeof(StringInfo).GetField("blockBounds", BindingFlags.Instance | BindingFlags.NonPublic);
                     var blockBounds = blockBoundsField.GetValue(result) as List<Rectangle>;
-                    if(blockBounds != null) {
+                    if(blockBounds != null && blockBounds.Count > 0) {
                         foreach(Rectangle block in blockBounds) {
                             blockMinY = Math.Min(blockMinY, block.Y);
                             blockMaxY = Math.Max(blockMaxY, block.Bottom);

@@ -77,6 +77,9 @@ namespace Vector.UtilityFunctions.Tests
 			Assert.Equal(2, changes);
 			Assert.Equal("/short.txt", mPathEdit.Path);
 			Assert.Equal("/short.txt", mPathEdit.Text);
+
+			mPathEdit.Path = string.Empty;
+			Assert.Equal(string.Empty, mPathEdit.Text);
 		}
 
 		[Fact]

@@ -260,6 +260,7 @@ namespace Vector.UtilityFunctions.Tests
 			AttachKeyboardNavigationService();
 			Show();
 
+			Ui.Press(mGrid, Keys.Control | Keys.C);
 			Ui.Press(mGrid, Keys.F2);
 			TextEdit editor = (TextEdit)mView.ActiveEditor;
 			Assert.Equal(3, editor.SelectionStart);

@@ -222,6 +222,7 @@ namespace Vector.UtilityFunctions.Tests
 			AttachKeyboardNavigationService();
 			Show();
 
+			Ui.Press(mTree, Keys.Control | Keys.C);
 			Ui.Press(mTree, Keys.F2);
 			TextEdit editor = (TextEdit)mTree.ActiveEditor;
 			Assert.Equal(3, editor.SelectionStart);

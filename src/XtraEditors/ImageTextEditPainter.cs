@@ -36,7 +36,7 @@ namespace Vector.UtilityFunctions.XtraEditors {
             if(args.ImageList != null && args.ImageIndex != -1) 
                 info.Cache.Paint.DrawImage(info.Cache, args.ImageList, args.ImageIndex, rectImage, true);
             else
-                info.Graphics.FillRectangle(info.Cache.GetSolidBrush(System.Drawing.Color.White), viewInfo.IconRect);
+                info.Graphics.FillRectangle(info.Cache.GetSolidBrush(System.Drawing.Color.White), rectImage);
         }
 
     }

@@ -358,7 +358,7 @@ namespace Vector.UtilityFunctions.XtraGrid {
                     // the cell bounds shows.
                     Rectangle rectPaintRegion = new Rectangle((int)e.Graphics.ClipBounds.X, (int)e.Graphics.ClipBounds.Y,
                         (int)e.Graphics.ClipBounds.Width + iDelta - 3, (int)e.Graphics.ClipBounds.Height);
-                    e.Graphics.Clip = new Region(rectPaintRegion);
+                    e.Graphics.SetClip(rectPaintRegion);
 
                     // Picks the same back colour the row itself uses: focused selection, hidden
                     // selection, then odd or even row colours.

@@ -58,9 +58,9 @@ namespace Vector.UtilityFunctions.XtraGrid {
         public void GridControlProcessGridKey(KeyEventArgs e) {
             if(this.mGridView.ActiveEditor == null) {
                 // A printable key opens the editor through the grid; the flag makes the next key
-                // handling select the text.
+                // handling select the text. Ctrl, Alt or a cell that cannot be edited open none.
                 if(InternalKeyUtil.IsPrintable(e.KeyCode)) {
-                    this.mIsQuickEditModeActivating = true;
+                    this.mIsQuickEditModeActivating = !e.Control && !e.Alt && this.mGridView.CanShowEditor;
                     this.mIsEditModeActive = false;
                     return;
                 }
@@ -143,6 +143,9 @@ namespace Vector.UtilityFunctions.XtraGrid {
                     return;
                 }
             }
+
+            // The text key handling above was not used, so a quick edit start ends here.
+            this.mIsQuickEditModeActivating = false;
 
             // arrow keys (fix for TextEdit cursor navigation)
             // bug fix: http://www.devexpress.com/Support/Center/p/B210848.aspx

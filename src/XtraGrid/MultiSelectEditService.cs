@@ -100,10 +100,11 @@ namespace Vector.UtilityFunctions.XtraGrid {
                 return;
             }
 
+            mIsMultiSelectionEditing = false;
+
             // 選択しているセルでエディットの処理を入れる。
             if(IsInFocusedRowCell(e)) {
                 mGridView.ShowEditorByMouse();
-                mIsMultiSelectionEditing = false;
                 // DevExpress によるイベントの伝搬を止める
                 DXMouseEventArgs.GetMouseArgs(e).Handled = true;
             }
@@ -170,13 +171,13 @@ namespace Vector.UtilityFunctions.XtraGrid {
                 return;
             }
 
-            // Any exception silently ends the copy, and the rows after the failing one keep their
-            // old values.
-            try {
-                // 元のフォーカスセルを保存
-                GridColumn orgColumn = mGridView.FocusedColumn;
-                int orgRow = mGridView.FocusedRowHandle;
+            // 元のフォーカスセルを保存
+            GridColumn orgColumn = mGridView.FocusedColumn;
+            int orgRow = mGridView.FocusedRowHandle;
 
+            // Any exception silently ends the copy, and the rows after the failing one keep their
+            // old values; the focus goes back to the edited cell.
+            try {
                 // The focused row is included if it is selected, so it is written again with the
                 // same value.
                 int[] selected = mGridView.GetSelectedRows();
@@ -195,6 +196,8 @@ namespace Vector.UtilityFunctions.XtraGrid {
                 }
             } catch(Exception) {
                 // Devexpress の仕様なので例外が発生しても今は何もしない。
+                mGridView.FocusedRowHandle = orgRow;
+                mGridView.FocusedColumn = orgColumn;
             }
         }
     }

@@ -49,8 +49,10 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 				return;
 			}
 
+			// Only a key that opens the editor starts a quick edit: no Ctrl or Alt, and the cell
+			// can be edited.
 			if(InternalKeyUtil.IsPrintable(e.KeyCode)) {
-				mIsQuickEditModeActivating = true;
+				mIsQuickEditModeActivating = !e.Control && !e.Alt && mTreeList.CanShowEditor;
 				mIsEditModeActive = false;
 			}
 
@@ -113,6 +115,9 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 					return;
 				}
 			}
+
+			// The text key handling above was not used, so a quick edit start ends here.
+			mIsQuickEditModeActivating = false;
 
 			// Plain arrows close the editor unless a popup is open. Alt+Down on a closed popup is
 			// left alone so the popup can open.

@@ -69,6 +69,8 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 				return;
 			}
 
+			mIsMultiSelectionEditing = false;
+
 			bool isInFocusedRowCell = IsInFocusedRowCell(e);
 
 			if(!isInFocusedRowCell) {
@@ -76,8 +78,6 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 			}
 
 			mTreeList.ShowEditor();
-
-			mIsMultiSelectionEditing = false;
 
 			DXMouseEventArgs.GetMouseArgs(e).Handled = true;
 		}
@@ -125,9 +125,10 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 				return;
 			}
 
+			TreeListColumn focusedColumn = mTreeList.FocusedColumn;
+			TreeListNode focusedNode = mTreeList.FocusedNode;
+
 			try {
-				TreeListColumn focusedColumn = mTreeList.FocusedColumn;
-				TreeListNode focusedNode = mTreeList.FocusedNode;
 				// The selection is copied first because moving focus can change the live selection
 				// while it is being read.
 				List<TreeListNode> selectedNodeList = new List<TreeListNode>();
@@ -152,6 +153,8 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 				// Adds the nodes back because the focus changes can clear the selection.
 				mTreeList.Selection.Add(selectedNodeList);
 			} catch(Exception) {
+				mTreeList.FocusedNode = focusedNode;
+				mTreeList.FocusedColumn = focusedColumn;
 			}
 		}
 	}
