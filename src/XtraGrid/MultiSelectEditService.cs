@@ -195,7 +195,7 @@ namespace Vector.UtilityFunctions.XtraGrid {
                     mGridView.FocusedColumn = orgColumn;
                 }
             } catch(Exception) {
-                // Devexpress の仕様なので例外が発生しても今は何もしない。
+                // DevExpress may throw here; the exception is ignored and only the focus is restored.
                 mGridView.FocusedRowHandle = orgRow;
                 mGridView.FocusedColumn = orgColumn;
             }
