@@ -464,11 +464,9 @@ namespace Vector.UtilityFunctions
 				return;
 			}
 
-			string tempPath = string.Empty;
 			// Shortens the text to the column's visible width with the control font; the stored
 			// path is unchanged.
-			tempPath = PathUtil.GetShortenedPath(e.Value.ToString(), this.Font, this.mGridColumnPathOrURL.VisibleWidth, false);
-			e.DisplayText = tempPath;
+			e.DisplayText = PathUtil.GetShortenedPath(e.Value.ToString(), this.Font, this.mGridColumnPathOrURL.VisibleWidth, false);
 		}
 
 		/// <summary>
@@ -832,8 +830,6 @@ namespace Vector.UtilityFunctions
 		/// </summary>
 		public void SetFileState(string file, bool activate)
 		{
-			const bool amtTrue = true;
-
 			foreach (DocumentManagementViewerItem loopRow in mDocumentList)
 			{
 				if (loopRow.DocumentPath == file)
@@ -845,8 +841,7 @@ namespace Vector.UtilityFunctions
 							this.OnDocumentDeactivated(new DocumentEventArgs(file));
 							break;
 
-						// A case label must be a constant, so the constant stands for true here.
-						case amtTrue:
+						case true:
 							loopRow.DocumentActivated = true;
 							this.OnDocumentActivated(new DocumentEventArgs(file));
 							break;

@@ -14,19 +14,12 @@ namespace Vector.UtilityFunctions
         /// </summary>
         public static Color GUIGridGetColorForGridLines()
         {
-            Color Clr = new Color();
-            Clr = Color.FromArgb(((int)(((byte)(235)))), ((int)(((byte)(235)))), ((int)(((byte)(235)))));
-
-
-            return Clr;
+            return Color.FromArgb(235, 235, 235);
         }
 
         public static Color GUIGridGetBackgroundColorForEvenRows()
         {
-            Color Clr = new Color();
-            Clr = Color.FromArgb(((int)(((byte)(249)))), ((int)(((byte)(249)))), ((int)(((byte)(249)))));
-
-            return Clr;
+            return Color.FromArgb(249, 249, 249);
         }
     }
 }
