@@ -166,8 +166,8 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 					}
 
 					if(ri is RepositoryItemTextEdit) {
-						if(e.EditViewInfo is TextEditViewInfo report) {
-							report.State = ObjectState.Disabled;
+						if(e.EditViewInfo is TextEditViewInfo textEditViewInfo) {
+							textEditViewInfo.State = ObjectState.Disabled;
 						}
 					}
 

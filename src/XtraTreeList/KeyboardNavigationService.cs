@@ -57,9 +57,8 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 			}
 
 			if(GetFocusedRepositoryItem() is RepositoryItemPopupBase rip) {
-				// Opens the popup for the editor's close-up key or for the fixed key combination
-				// on the right.
-				if((int)e.KeyData == (int)rip.CloseUpKey.Key || e.KeyData == (Keys.Back | Keys.Space | Keys.Alt)) {
+				// Opens the popup for the editor's close-up key or for Alt+Down.
+				if(e.KeyData == rip.CloseUpKey.Key || e.KeyData == (Keys.Alt | Keys.Down)) {
 					mTreeList.ShowEditor();
 
 					if(mTreeList.ActiveEditor is PopupBaseEdit pbe) {

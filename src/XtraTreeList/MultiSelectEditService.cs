@@ -71,9 +71,7 @@ namespace Vector.UtilityFunctions.XtraTreeList {
 
 			mIsMultiSelectionEditing = false;
 
-			bool isInFocusedRowCell = IsInFocusedRowCell(e);
-
-			if(!isInFocusedRowCell) {
+			if(!IsInFocusedRowCell(e)) {
 				return;
 			}
 
