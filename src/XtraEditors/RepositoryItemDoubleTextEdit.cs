@@ -189,17 +189,13 @@ namespace Vector.UtilityFunctions.XtraEditors
             ImageTextEditViewInfo viewInfo = ViewInfo as ImageTextEditViewInfo;
             if (viewInfo.IsIconClick(e.Location))
             {
-                // Richtige Klickkoordinaten f?r die CUstomDraw berechnen.
-                int XCoord, YCoord;
-                XCoord = 0; YCoord = 0;
-
+                // Richtige Klickkoordinaten für die CustomDraw berechnen.
                 // Makes the position relative to the icon's top-left corner. A click at (105, 8)
                 // on an icon at left 100, top 4 is reported as (5, 4).
-                XCoord = e.X - viewInfo.IconRect.Left;
-                YCoord = e.Y - viewInfo.IconRect.Top;
+                int XCoord = e.X - viewInfo.IconRect.Left;
+                int YCoord = e.Y - viewInfo.IconRect.Top;
 
-                MouseEventArgs mea = new MouseEventArgs(e.Button, Convert.ToInt32(e.Clicks),
-                    Convert.ToInt32(XCoord), Convert.ToInt32(YCoord), Convert.ToInt32(e.Delta));
+                MouseEventArgs mea = new MouseEventArgs(e.Button, e.Clicks, XCoord, YCoord, e.Delta);
 
                 Properties.RaiseIconClick(mea);
 
