@@ -14,9 +14,7 @@ namespace Vector.UtilityFunctions
 
         // part of basic themes
 #pragma warning disable CS0414
-#pragma warning disable CS0414
         private const int TMT_INFOBK = 1625;       // inner tooltip background
-#pragma warning disable CS0414
         private const int TMT_FILLCOLOR = 3802;
         private const int TMT_GRADIENTCOLOR1 = 3810; // outer background start
         private const int TMT_GRADIENTCOLOR2 = 3812; // outer background end
@@ -64,9 +62,7 @@ namespace Vector.UtilityFunctions
         /// NT-based Windows, matching the Unicode GetThemeFont import.
         /// </summary>
         [StructLayout(LayoutKind.Sequential, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-#pragma warning disable CS0169 // Feld "StyleReader.LOGFONT.lfHeight" wird nie verwendet.
 #pragma warning disable CS0169
-#pragma warning disable CS0169 // Feld "StyleReader.LOGFONT.lfHeight" wird nie verwendet.
         private struct LOGFONT
         {
             public const int LF_FACESIZE = 32;
@@ -87,10 +83,6 @@ namespace Vector.UtilityFunctions
             public string lfFaceName;
         }
 #pragma warning restore CS0169
-#pragma warning restore CS0169 // Feld "StyleReader.LOGFONT.lfHeight" wird nie verwendet.
-#pragma warning restore CS0169
-#pragma warning restore CS0169
-#pragma warning restore CS0169 // Feld "StyleReader.LOGFONT.lfHeight" wird nie verwendet.
 
         [DllImportAttribute("uxtheme", ExactSpelling = true, CharSet = CharSet.Unicode)]
         private static extern int GetThemeFont(IntPtr hTheme, IntPtr hdc, int iPartId, int iStateId, int iPropId, out LOGFONT pFont);
@@ -161,7 +153,7 @@ namespace Vector.UtilityFunctions
         /// <returns></returns>
         private static Font GetThemeFont(string className, int partId)
         {
-            /// get theme
+            // get theme
             IntPtr _theme = OpenThemeData(IntPtr.Zero, className);
             // OpenThemeData returns zero when visual styles are off or the class has no theme
             // data. The system caption font is used then.
@@ -169,7 +161,7 @@ namespace Vector.UtilityFunctions
             {
                 return SystemFonts.CaptionFont;
             }
-            /// get font
+            // get font
             LOGFONT LogFont;
             try
             {
@@ -177,7 +169,7 @@ namespace Vector.UtilityFunctions
                 GetThemeFont(_theme, IntPtr.Zero, partId, 0, TMT_FONT, out LogFont);
 
 
-                /// create font
+                // create font
                 FontFamily _fontFamily = new FontFamily(LogFont.lfFaceName);
                 // A negative lfHeight gives the character height and a positive one the cell
                 // height. Both are used as the pixel em size, so -12 gives a 12 pixel font.
