@@ -82,7 +82,7 @@ namespace Vector.UtilityFunctions {
             // The enum is reduced to its integer value, so enum keys and int keys share one key
             // space. An enum member with value 3 addresses the same image as index 3.
             int key = enumValue.ToInt32(CultureInfo.InvariantCulture);
-            return Add(key, img.ToBitmap());
+            return Add(key, img);
         }
 
         public bool Add<T>(T enumValue, Image img) where T : struct, IConvertible {
