@@ -1269,13 +1269,18 @@ namespace Vector.UtilityFunctions
 			}
 			set
 			{
+				bool changed = this.mEditAllowed != value;
 				this.mEditAllowed = value;
 
-				// Halves the current width on every assignment of false; for example, 60 becomes
-				// 30.
-				if (!this.mEditAllowed) // if editing is deactivated, make the button column narrower as only the remove button is left
+				// Only a change resizes the column: switching editing off halves the width, for
+				// example 60 becomes 30, and switching it on again doubles it.
+				if (changed && !this.mEditAllowed) // if editing is deactivated, make the button column narrower as only the remove button is left
 				{
 					this.mGridColumnEditRemove.Width = this.mGridColumnEditRemove.Width / 2;
+				}
+				else if (changed)
+				{
+					this.mGridColumnEditRemove.Width = this.mGridColumnEditRemove.Width * 2;
 				}
 			}
 		}
