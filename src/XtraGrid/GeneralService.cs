@@ -274,9 +274,9 @@ namespace Vector.UtilityFunctions.XtraGrid {
                 viewBtnInfo.RightButtons[0].State = ObjectState.Disabled;
             }
 
-            TrackBarViewInfo viewInfoNumRange = info as TrackBarViewInfo;
-            if(viewInfoNumRange != null)
-                viewInfoNumRange.State = ObjectState.Disabled;
+            TrackBarViewInfo viewInfoTrackBar = info as TrackBarViewInfo;
+            if(viewInfoTrackBar != null)
+                viewInfoTrackBar.State = ObjectState.Disabled;
 
             CheckEditViewInfo viewInfoCb = info as CheckEditViewInfo;
             if(viewInfoCb != null) {
